@@ -396,7 +396,7 @@ namespace abPresentationLayerTargets
 
 						// Returns an empty string on success, or an error response that stops the
 						// display.
-						strReturn = _AddViewsToPickList(objPicklist, objContacts, reader.Xml, CollectionsToExclude, DetailsToExclude, PicklistStockViewEnum.psvNames);
+						strReturn = _AddViewsToPickList(objPicklist, objContacts, reader.Xml, CollectionsToExclude, DetailsToExclude, PicklistStockViewEnum.eCompanyView);
 
 
 						if (strReturn == "")

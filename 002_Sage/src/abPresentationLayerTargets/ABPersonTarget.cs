@@ -3,7 +3,6 @@ using System.Collections;
 using System.Runtime.InteropServices;
 using System.Xml;
 using Sage.Messaging;
-using Sage.LS1.Messaging;
 using Sage.AOF;
 using abMessageTargetBase;
 using Interop.ABBusinessLayer;
@@ -352,7 +351,7 @@ namespace abPresentationLayerTargets
                         tabOrder.Add(6);
 
                         //show the picklist with the company options
-                        strXMLResponse = _AddViewsToPickList(picklist, oListContainer, reader.Xml, requiredViews, tabOrder, PicklistStockViewEnum.psvPersonList);
+                        strXMLResponse = _AddViewsToPickList(picklist, oListContainer, reader.Xml, requiredViews, tabOrder, PicklistStockViewEnum.ePersonView);
 
                         // A non-empty result from _AddViewsToPickList is an error response and is
                         // returned as is.
