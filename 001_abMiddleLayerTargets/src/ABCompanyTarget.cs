@@ -625,13 +625,14 @@ namespace abMiddleLayerTargets
             dateTimeStamp = dateTimeStamp + new TimeSpan(0, 0, 1);
             
             // Filter items are applied in the order they are added, and each carries its join
-            // type. The company type test goes first with AND, and the date and time stamp tests
-            // follow with OR. Changing the order or the join types changes which records match.
+            // type. The company type test goes first, and the date and time stamp tests follow
+            // with AND, so only companies saved after the stamp match. Changing the order or the
+            // join types changes which records match.
             _AddFilterToCollection(filter, FilterItemJoinType.jtAND, "Type",
                     FilterOperation.fopEQUAL, ContactTypeEnum.ctEnumCompany);
-            _AddFilterToCollection(filter, FilterItemJoinType.jtOR, "_datestamp_",
+            _AddFilterToCollection(filter, FilterItemJoinType.jtAND, "_datestamp_",
                 FilterOperation.fopGREATERTHAN, dateTimeStamp);
-            _AddFilterToCollection(filter, FilterItemJoinType.jtOR, "_timestamp_",
+            _AddFilterToCollection(filter, FilterItemJoinType.jtAND, "_timestamp_",
                 FilterOperation.fopGREATERTHAN, dateTimeStamp);
             
             
