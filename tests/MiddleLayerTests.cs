@@ -32,16 +32,6 @@ namespace Tests
 			return Target.Reply(Person("InsertPerson", "<Person Name='" + name + "' CompanyID='" + companyId + "'/>")).SelectSingleNode("Person/@ID").Value;
 		}
 
-		private static string Names(string reply, string xpath)
-		{
-			string names = "";
-			foreach (XmlNode name in Target.Reply(reply).SelectNodes(xpath))
-			{
-				names += (names.Length > 0 ? "," : "") + name.Value;
-			}
-			return names;
-		}
-
 		private static string Stamp(DateTime time)
 		{
 			return time.ToString("o");
@@ -59,7 +49,7 @@ namespace Tests
 			Assert.Equal("Acme", company.GetAttribute("Name"));
 			Assert.Equal("Springfield", company.SelectSingleNode("Address[@Type='Street']/@City").Value);
 			Assert.Equal(4, company.SelectNodes("Address").Count);
-			Assert.Equal("Plumbing,Roofing", Names(company.OuterXml, "Trades/Trade/@Name"));
+			Assert.Equal("Plumbing,Roofing", Target.Names(company.OuterXml, "Trades/Trade/@Name"));
 		}
 
 		[Fact]
@@ -85,7 +75,7 @@ namespace Tests
 			Assert.Equal("South", company.GetAttribute("Region"));
 			Assert.Equal("Acme", company.GetAttribute("Name"));
 			Assert.Equal("Springfield", company.SelectSingleNode("Address[@Type='Street']/@City").Value);
-			Assert.Equal("Plumbing", Names(company.OuterXml, "Trades/Trade/@Name"));
+			Assert.Equal("Plumbing", Target.Names(company.OuterXml, "Trades/Trade/@Name"));
 		}
 
 		[Fact]
@@ -109,7 +99,7 @@ namespace Tests
 		{
 			InsertCompany("Acme");
 			InsertCompany("Beta");
-			Assert.Equal("Acme,Beta", Names(Company("GetCompanies", ""), "Companies/Company/@Name"));
+			Assert.Equal("Acme,Beta", Target.Names(Company("GetCompanies", ""), "Companies/Company/@Name"));
 		}
 
 		[Fact]
@@ -120,9 +110,9 @@ namespace Tests
 			InsertCompany("Beta");
 			InsertPerson("Ann", acme);
 
-			Assert.Equal("Acme,Beta", Names(Company("GetCompaniesUpdatedAfterDateTime", "<Company DateTimeStamp='" + Stamp(before.AddSeconds(-2)) + "'/>"), "Companies/Company/@Name"));
+			Assert.Equal("Acme,Beta", Target.Names(Company("GetCompaniesUpdatedAfterDateTime", "<Company DateTimeStamp='" + Stamp(before.AddSeconds(-2)) + "'/>"), "Companies/Company/@Name"));
 			// The stamp is moved one second on, so records saved within that second are left out.
-			Assert.Equal("", Names(Company("GetCompaniesUpdatedAfterDateTime", "<Company DateTimeStamp='" + Stamp(before) + "'/>"), "Companies/Company/@Name"));
+			Assert.Equal("", Target.Names(Company("GetCompaniesUpdatedAfterDateTime", "<Company DateTimeStamp='" + Stamp(before) + "'/>"), "Companies/Company/@Name"));
 		}
 
 		[Fact]
@@ -133,7 +123,7 @@ namespace Tests
 			InsertPerson("Ann", acme);
 
 			XmlElement reply = Target.Reply(Company("GetCompaniesAndPersonsForCompany", ""));
-			Assert.Equal("Ann", Names(reply.OuterXml, "Companies/Company[@Name='Acme']/Persons/Person/@Name"));
+			Assert.Equal("Ann", Target.Names(reply.OuterXml, "Companies/Company[@Name='Acme']/Persons/Person/@Name"));
 			Assert.Equal(0, reply.SelectNodes("Companies/Company[@Name='Beta']/Persons/Person").Count);
 		}
 
@@ -150,11 +140,11 @@ namespace Tests
 
 			XmlElement reply = Target.Reply(Company("GetCompaniesAndPersonsForCompany",
 				"<Filter Name='DateTimeStampFilter' Data='" + Stamp(changed.AddSeconds(-1.05)) + "'/>"));
-			Assert.Equal("Bob,Cid", Names(reply.OuterXml, "Companies/Company[@Name='Fresh']/Persons/Person/@Name"));
+			Assert.Equal("Bob,Cid", Target.Names(reply.OuterXml, "Companies/Company[@Name='Fresh']/Persons/Person/@Name"));
 			// The unchanged company comes as its ID alone, holding its changed person.
 			XmlElement oldCompany = (XmlElement)reply.SelectSingleNode("Companies/Company[@ID='" + old + "']");
 			Assert.Equal("", oldCompany.GetAttribute("Name"));
-			Assert.Equal("Ann", Names(oldCompany.OuterXml, "Persons/Person/@Name"));
+			Assert.Equal("Ann", Target.Names(oldCompany.OuterXml, "Persons/Person/@Name"));
 		}
 
 		[Fact]
@@ -206,8 +196,8 @@ namespace Tests
 			InsertPerson("Ann", acme);
 			InsertPerson("Cid", beta);
 
-			Assert.Equal("Bob,Ann,Cid", Names(Person("GetPersons", "<Filter Name='AllPersons'/>"), "Persons/Person/@Name"));
-			Assert.Equal("Ann,Bob", Names(Person("GetPersons", "<Filter Name='CompanyFilter' Data='" + acme + "'/>"), "Persons/Person/@Name"));
+			Assert.Equal("Bob,Ann,Cid", Target.Names(Person("GetPersons", "<Filter Name='AllPersons'/>"), "Persons/Person/@Name"));
+			Assert.Equal("Ann,Bob", Target.Names(Person("GetPersons", "<Filter Name='CompanyFilter' Data='" + acme + "'/>"), "Persons/Person/@Name"));
 		}
 
 		[Fact]
@@ -218,8 +208,8 @@ namespace Tests
 			InsertPerson("Ann", acme);
 			InsertPerson("Bob", acme);
 
-			Assert.Equal("Ann,Bob", Names(Person("GetPersonsUpdatedAfterDateTime", "<Person DateTimeStamp='" + Stamp(before.AddSeconds(-2)) + "'/>"), "Persons/Person/@Name"));
-			Assert.Equal("", Names(Person("GetPersonsUpdatedAfterDateTime", "<Person DateTimeStamp='" + Stamp(before) + "'/>"), "Persons/Person/@Name"));
+			Assert.Equal("Ann,Bob", Target.Names(Person("GetPersonsUpdatedAfterDateTime", "<Person DateTimeStamp='" + Stamp(before.AddSeconds(-2)) + "'/>"), "Persons/Person/@Name"));
+			Assert.Equal("", Target.Names(Person("GetPersonsUpdatedAfterDateTime", "<Person DateTimeStamp='" + Stamp(before) + "'/>"), "Persons/Person/@Name"));
 		}
 
 		[Fact]

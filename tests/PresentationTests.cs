@@ -48,12 +48,7 @@ namespace Tests
 
 		private static string Names(string reply)
 		{
-			string names = "";
-			foreach (XmlNode name in Target.Reply(reply).SelectNodes("Contacts/*/@Name"))
-			{
-				names += (names.Length > 0 ? "," : "") + name.Value;
-			}
-			return names;
+			return Target.Names(reply, "Contacts/*/@Name");
 		}
 
 		private static string Filtered(string filter, string view, string multiple = "True")
@@ -98,6 +93,8 @@ namespace Tests
 			Assert.Equal("107", Target.ErrorCode(Person("AddPerson", "<Person Name='Eve'/>")));
 			Assert.Null(Target.ErrorCode(Person("AddPJPerson", "<Person Name='Eve'/>")));
 			Assert.Equal("107", Target.ErrorCode(Person("EditPerson", "<Person ID='" + ann + "'/>")));
+			Environment.SetEnvironmentVariable("AB_GRANTED_TASKS", "4100");
+			Assert.Equal("206", Target.ErrorCode(Company("EditCompany", "<Company ID='" + acme + "'/>")));
 		}
 
 		[Fact]

@@ -42,6 +42,17 @@ namespace Tests
 			return document.DocumentElement;
 		}
 
+		/// <summary>The values the xpath selects in the reply, joined with commas.</summary>
+		public static string Names(string reply, string xpath)
+		{
+			string names = "";
+			foreach (XmlNode name in Reply(reply).SelectNodes(xpath))
+			{
+				names += (names.Length > 0 ? "," : "") + name.Value;
+			}
+			return names;
+		}
+
 		/// <summary>The error code of a failed reply, or of an Error a succeeded reply carries.</summary>
 		public static string ErrorCode(string reply)
 		{

@@ -35,7 +35,7 @@ namespace Interop.ABBusinessLayer
 		public string ID { get { return id; } }
 
 		/// <summary>The last-saved date and time.</summary>
-		public DateTime Stamp { get; private set; }
+		internal DateTime Stamp { get; private set; }
 
 		public void SetFactoryManager(Factory pFactoryManager)
 		{
