@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Interop.tsComUtils;
 using Interop.tsFactoryManager;
@@ -32,7 +33,7 @@ namespace Interop.ABBusinessLayer
 	{
 		private const string DATESTAMP = "_datestamp_";
 		private const string TIMESTAMP = "_timestamp_";
-		private readonly CompanyClass reader = new CompanyClass();
+		private string folder = FactoryClass.DefaultDataFolder;
 		private StringCollection sort;
 
 		public FilterItemCollection Filter { get; set; }
@@ -66,16 +67,16 @@ namespace Interop.ABBusinessLayer
 
 		public void SetFactoryManager(Factory pFactoryManager)
 		{
-			reader.SetFactoryManager(pFactoryManager);
+			folder = ((FactoryClass)pFactoryManager).DataFolder;
 		}
 
 		public IPersistentObjectIterator Begin(out BeginEndResult result)
 		{
-			List<ContactObject> records = reader.All().FindAll(Matches);
+			List<ContactObject> records = ContactObject.All(folder).FindAll(Matches);
 			if (sort != null)
 			{
-				List<ContactObject> unsorted = new List<ContactObject>(records);
-				records.Sort((a, b) => Compare(a, b, unsorted));
+				// OrderBy is stable, so records that compare equal keep the database's order.
+				records = records.OrderBy(record => record, Comparer<ContactObject>.Create(Compare)).ToList();
 			}
 			result = records.Count > 0 ? BeginEndResult.abeSuccess : BeginEndResult.abeNoRecords;
 			return new Iterator(records);
@@ -83,7 +84,7 @@ namespace Interop.ABBusinessLayer
 
 		public object FindObject(string id, out FindResult result)
 		{
-			ContactObject contact = reader.All().Find(c => c.ID == id);
+			ContactObject contact = ContactObject.All(folder).Find(c => c.ID == id);
 			result = contact == null ? FindResult.notFound : FindResult.found;
 			return contact;
 		}
@@ -136,7 +137,7 @@ namespace Interop.ABBusinessLayer
 			}
 		}
 
-		private int Compare(ContactObject a, ContactObject b, List<ContactObject> unsorted)
+		private int Compare(ContactObject a, ContactObject b)
 		{
 			foreach (string property in sort)
 			{
@@ -149,7 +150,7 @@ namespace Interop.ABBusinessLayer
 					return order;
 				}
 			}
-			return unsorted.IndexOf(a).CompareTo(unsorted.IndexOf(b));
+			return 0;
 		}
 
 		private static int CompareValues(object first, object second)

@@ -151,22 +151,23 @@ namespace Interop.ABBusinessLayer
 			AddressBookDatabase.Write(folder);
 		}
 
-		/// <summary>Every company and person of the database, loaded.</summary>
-		internal List<ContactObject> All()
+		/// <summary>Every company and person of a data folder's database, loaded.</summary>
+		internal static List<ContactObject> All(string folder)
 		{
 			List<ContactObject> all = new List<ContactObject>();
-			foreach (DataRow row in Database.Tables["ABM_MASTER_COMPANY"].Rows)
+			DataSet database = AddressBookDatabase.Open(folder);
+			foreach (DataRow row in database.Tables["ABM_MASTER_COMPANY"].Rows)
 			{
-				all.Add(Loaded(new CompanyClass(), row));
+				all.Add(Loaded(new CompanyClass(), folder, row));
 			}
-			foreach (DataRow row in Database.Tables["ABM_MASTER_PERSON"].Rows)
+			foreach (DataRow row in database.Tables["ABM_MASTER_PERSON"].Rows)
 			{
-				all.Add(Loaded(new PersonClass(), row));
+				all.Add(Loaded(new PersonClass(), folder, row));
 			}
 			return all;
 		}
 
-		private ContactObject Loaded(ContactObject contact, DataRow row)
+		private static ContactObject Loaded(ContactObject contact, string folder, DataRow row)
 		{
 			contact.folder = folder;
 			contact.Read(row);

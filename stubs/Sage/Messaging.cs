@@ -132,10 +132,10 @@ namespace Sage.Messaging
 			object target = Activator.CreateInstance(type);
 			XmlElement connection = (XmlElement)message.SelectSingleNode("//DataConnection");
 			XmlElement security = (XmlElement)message.SelectSingleNode("//Security");
-			string folder = connection == null ? "" : connection.GetAttribute("URL");
+			FactoryClass factory = new FactoryClass(connection == null ? "" : connection.GetAttribute("URL"));
 			if (target is IRequireFactoryManager)
 			{
-				((IRequireFactoryManager)target).SetFactoryManager(new FactoryClass(folder));
+				((IRequireFactoryManager)target).SetFactoryManager(factory);
 			}
 			if (target is IRequireSecurity)
 			{
@@ -143,7 +143,7 @@ namespace Sage.Messaging
 			}
 			if (target is IRequireDataConnection)
 			{
-				((IRequireDataConnection)target).DataConnection = new DataConnection(new FactoryClass(folder).DataFolder);
+				((IRequireDataConnection)target).DataConnection = new DataConnection(factory.DataFolder);
 			}
 			return ((IMessageTargetWithReturn)target).ReceiveMessage(xml, handle);
 		}
