@@ -97,6 +97,7 @@ namespace Tests
 		[Fact]
 		public void GetCompaniesListsEveryCompany()
 		{
+			Assert.Equal("", Target.Reply(Company("GetCompanies", "")).SelectSingleNode("Companies").InnerXml);
 			InsertCompany("Acme");
 			InsertCompany("Beta");
 			Assert.Equal("Acme,Beta", Target.Names(Company("GetCompanies", ""), "Companies/Company/@Name"));
@@ -118,6 +119,7 @@ namespace Tests
 		[Fact]
 		public void CompaniesAndPersonsNestEachCompanysPersons()
 		{
+			Assert.Equal("", Target.Reply(Company("GetCompaniesAndPersonsForCompany", "")).SelectSingleNode("Companies").InnerXml);
 			string acme = InsertCompany("Acme");
 			InsertCompany("Beta");
 			InsertPerson("Ann", acme);
@@ -190,6 +192,7 @@ namespace Tests
 		[Fact]
 		public void GetPersonsListsAllPersonsOrACompanysPersons()
 		{
+			Assert.Equal("", Target.Reply(Person("GetPersons", "<Filter Name='AllPersons'/>")).SelectSingleNode("Persons").InnerXml);
 			string acme = InsertCompany("Acme");
 			string beta = InsertCompany("Beta");
 			InsertPerson("Bob", acme);

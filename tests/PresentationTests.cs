@@ -100,6 +100,7 @@ namespace Tests
 		[Fact]
 		public void ListCompaniesReturnsTheFilteredViewsCompanies()
 		{
+			Insert(new abMiddleLayerTargets.ABPersonTarget(), "InsertPerson", "<Person Name='Dot' SortAs='Beta' CompanyID='" + acme + "'/>");
 			Assert.Equal("Beta", Names(Company("ListCompanies", Filtered("CompaniesWithName' Data='beta", "eFilteredCompaniesView"))));
 			Assert.Equal("Acme,Beta,Cora", Names(Company("ListCompanies", Filtered("AllCompanies", "eFilteredCompaniesView"))));
 			Assert.Equal("Acme", Names(Company("ListCompanies", Filtered("AllCompanies", "eFilteredCompaniesView", "False"))));
@@ -160,6 +161,7 @@ namespace Tests
 		[Fact]
 		public void ListPersonsReturnsTheFilteredViewsPersons()
 		{
+			Insert(new abMiddleLayerTargets.ABCompanyTarget(), "InsertCompany", "<Company Name='Dex' SortAs='Cid'/>");
 			Assert.Equal("Ann,Bob", Names(Person("ListPersons", Filtered("PersonsWithCompany' Data='" + acme, "eFilteredPersonsView"))));
 			Assert.Equal("Ann", Names(Person("ListPersons", Filtered("ActivePersonsWithCompany' Data='" + acme, "eFilteredPersonsView"))));
 			Assert.Equal("Cid", Names(Person("ListPersons", Filtered("PersonsWithName' Data='Cid", "eFilteredPersonsView", "False"))));

@@ -152,12 +152,11 @@ namespace abMiddleLayerTargets
 			{
 				string companiesXml = "<Companies>";
 
-                // The loop below reads iterator.Object before it checks anything, so it assumes
-                // the iterator is already on a first company. Each pass adds one company and then
-                // moves on; a false from Next ends the list.
+                // An empty set leaves iterator.Object null, which ends the list before it starts.
+                // Each pass adds one company and then moves on; a false from Next ends the list.
                 IPersistentObjectIterator iterator = _GetIterator(ContactTypeEnum.ctEnumCompany);
 
-                bool isEnd = false;
+                bool isEnd = iterator.Object == null;
                 while (!isEnd)
                 {
                     Company company = (Company)iterator.Object;
@@ -512,12 +511,12 @@ namespace abMiddleLayerTargets
         {
             string strCompaniesXml = "<Companies>";
 
-            // As in GetCompanies, the first company is read before any end check. Each company's
+            // As in GetCompanies, an empty set ends the list before it starts. Each company's
             // contacts come from ABPersonTarget and are spliced in just before its closing
             // </Company> tag.
             IPersistentObjectIterator iterator = _GetIterator(ContactTypeEnum.ctEnumCompany);
 
-            bool isEnd = false;
+            bool isEnd = iterator.Object == null;
             while (!isEnd)
             {
                 Company company = (Company)iterator.Object;

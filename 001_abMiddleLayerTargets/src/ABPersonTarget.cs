@@ -440,7 +440,7 @@ namespace abMiddleLayerTargets
             {
                 string contactnodes = "<Persons>";
                 IPersistentObjectIterator iter = this._GetIterator(ContactTypeEnum.ACCPAC_PERSON);
-                bool error = false;
+                bool error = iter.Object == null;
                 while (!error)
                 {
                     Person person = (Person)iter.Object;

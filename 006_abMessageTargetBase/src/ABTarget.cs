@@ -249,10 +249,10 @@ namespace abMessageTargetBase
 			{
 				this._AddFilterToCollection(filterCollection, FilterItemJoinType.joinNone, abTYPE, FilterOperation.foEqual, contactType);
 				this._AddFilterToCollection(filterCollection, FilterItemJoinType.joinAnd, abNAME, FilterOperation.foEqual, name);
-				// The three items are kept in order as Type, then AND Name, then OR SortAs. How
-				// the container groups them decides whether the type check also covers the SortAs
-				// match.
+				// The items read (Type AND Name) OR SortAs, so the last item, AND Type, keeps a
+				// SortAs match to the asked type as well.
 				this._AddFilterToCollection(filterCollection, FilterItemJoinType.joinOr, abSORT_AS, FilterOperation.foEqual, name);
+				this._AddFilterToCollection(filterCollection, FilterItemJoinType.joinAnd, abTYPE, FilterOperation.foEqual, contactType);
 			}
 
 			return "";
