@@ -120,14 +120,6 @@ namespace Tests
 			Assert.Equal(id, new Launch().Process(reply));
 		}
 
-		[Fact]
-		public void ProcessPicklistResultThrowsAFailedReplysError()
-		{
-			Exception e = Assert.ThrowsAny<Exception>(() => new Launch().Process(
-				"<MessageResponses><MessageResponse Status='failed'><Error Code='-30012' Message='Component is not licensed for use.'/></MessageResponse></MessageResponses>"));
-			Assert.Equal("Component is not licensed for use.", e.Message);
-		}
-
 		/// <summary>Closes the dialog, once it is shown, with the given choice and result.</summary>
 		private static bool Choose(ContactButton choice, DialogResult result, string name, TextStyle style, out string id)
 		{

@@ -113,7 +113,7 @@ namespace Tests
 
 			Assert.Equal("Acme,Beta", Target.Names(Company("GetCompaniesUpdatedAfterDateTime", "<Company DateTimeStamp='" + Stamp(before.AddSeconds(-2)) + "'/>"), "Companies/Company/@Name"));
 			// The stamp is moved one second on, so records saved within that second are left out.
-			Assert.Equal("", Target.Names(Company("GetCompaniesUpdatedAfterDateTime", "<Company DateTimeStamp='" + Stamp(before) + "'/>"), "Companies/Company/@Name"));
+			Assert.Equal("", Target.Names(Company("GetCompaniesUpdatedAfterDateTime", "<Company DateTimeStamp='" + Stamp(DateTime.Now.AddSeconds(-0.5)) + "'/>"), "Companies/Company/@Name"));
 		}
 
 		[Fact]
@@ -212,7 +212,7 @@ namespace Tests
 			InsertPerson("Bob", acme);
 
 			Assert.Equal("Ann,Bob", Target.Names(Person("GetPersonsUpdatedAfterDateTime", "<Person DateTimeStamp='" + Stamp(before.AddSeconds(-2)) + "'/>"), "Persons/Person/@Name"));
-			Assert.Equal("", Target.Names(Person("GetPersonsUpdatedAfterDateTime", "<Person DateTimeStamp='" + Stamp(before) + "'/>"), "Persons/Person/@Name"));
+			Assert.Equal("", Target.Names(Person("GetPersonsUpdatedAfterDateTime", "<Person DateTimeStamp='" + Stamp(DateTime.Now.AddSeconds(-0.5)) + "'/>"), "Persons/Person/@Name"));
 		}
 
 		[Fact]

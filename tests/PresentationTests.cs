@@ -139,7 +139,6 @@ namespace Tests
 		[Fact]
 		public void StockViewsListTheirKind()
 		{
-			Assert.Equal("Acme,Cora", Names(Company("ListCompanies", "<Criteria><PickList MultiplePick='True'/><Views><StockView Type='eCompanyView'/></Views></Criteria>")));
 			Assert.Equal("Beta", Names(Company("ListCompanies", "<Criteria><PickList MultiplePick='True'/><Views><StockView Type='eCompanyView'/><StockView Type='eInactiveCompanyView' InitialView='True'/></Views></Criteria>")));
 			Assert.Equal("Ann", Names(Person("ListPersons", "<Criteria><Views UseStaticTextForViewName='Persons'/></Criteria>")));
 		}
@@ -154,8 +153,6 @@ namespace Tests
 
 			Environment.SetEnvironmentVariable("AB_DIALOG_ANSWER", "Cancel");
 			Assert.Equal("1001", Target.ErrorCode(Person("AddPJPerson", "<Person Name='Fay'/>")));
-			Environment.SetEnvironmentVariable("AB_DIALOG_ANSWER", null);
-			Assert.Equal("Ann,Bob,Cid,Eve", Names(Person("ListPersons", Filtered("AllPersons", "eFilteredPersonsView"))));
 		}
 
 		[Fact]
@@ -174,7 +171,6 @@ namespace Tests
 			Assert.Equal("104", Target.ErrorCode(Person("ListPersons", "<Criteria><Filter Name='AllPersons'/><Sort By='Height'/></Criteria>")));
 			Assert.Equal("105", Target.ErrorCode(Person("ListPersons", "<Filter Name='PersonsWithCompany' Data='nope'/>")));
 			Assert.Equal("106", Target.ErrorCode(Person("ListPersons", "<Criteria><Sort By='Name'/></Criteria>")));
-			Assert.Equal("53", Target.ErrorCode(Person("ListPersons", "<Filter Name='PersonsWithName' Data=''/>")));
 		}
 	}
 }

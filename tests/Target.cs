@@ -29,7 +29,7 @@ namespace Tests
 			string xml = "<MessageTypeDescriptor MessageId='" + messageId + "'><Security UID='tester' Password=''/><DataConnection URL='"
 				+ folder + "'/>" + payload + "</MessageTypeDescriptor>";
 			((IRequireFactoryManager)target).SetFactoryManager(new FactoryClass(folder));
-			((IRequireSecurity)target).SetSecurityManager(new Sage.Security.SecurityManager("tester"));
+			((IRequireSecurity)target).SetSecurityManager(new Sage.Security.SecurityManager());
 			MethodInfo connect = target.GetType().GetMethod("Connect", BindingFlags.Instance | BindingFlags.NonPublic);
 			Assert.Equal("", (string)connect.Invoke(target, null));
 			return (string)target.GetType().GetMethod(messageId).Invoke(target, new object[] { new MessageTypeDescriptorReader(xml) });

@@ -46,7 +46,7 @@ namespace Interop.ABBusinessLayer
 
 		protected string Get(string property) { return values[property]; }
 
-		protected void Set(string property, string value) { values[property] = value ?? ""; }
+		protected void Set(string property, string value) { values[property] = value; }
 
 		public void New()
 		{
@@ -56,7 +56,7 @@ namespace Interop.ABBusinessLayer
 
 		public void Load(string contactId)
 		{
-			DataRow row = string.IsNullOrEmpty(contactId) ? null : Find(Database.Tables[table], idColumn, contactId);
+			DataRow row = Find(Database.Tables[table], idColumn, contactId);
 			if (row == null)
 			{
 				throw new ArgumentException("No contact has the ID '" + contactId + "'.");
@@ -69,11 +69,11 @@ namespace Interop.ABBusinessLayer
 		{
 			Clear();
 			id = (string)row[idColumn];
-			Stamp = row.IsNull(stampColumn) ? DateTime.MinValue : (DateTime)row[stampColumn];
+			Stamp = (DateTime)row[stampColumn];
 			foreach (string map in columns)
 			{
 				string[] pair = map.Split('=');
-				Set(pair[0], row.IsNull(pair[1]) ? "" : (string)row[pair[1]]);
+				Set(pair[0], (string)row[pair[1]]);
 			}
 			foreach (DataRow address in Rows(ADDRESSES, "ACTID"))
 			{
@@ -81,7 +81,7 @@ namespace Interop.ABBusinessLayer
 				foreach (string map in addressFields)
 				{
 					string[] pair = map.Split('=');
-					Set(type + pair[0], address.IsNull(pair[1]) ? "" : (string)address[pair[1]]);
+					Set(type + pair[0], (string)address[pair[1]]);
 				}
 			}
 			foreach (DataRow trade in Rows(TRADES, "TCCTID"))
@@ -92,10 +92,6 @@ namespace Interop.ABBusinessLayer
 
 		public void Save()
 		{
-			if (id.Length == 0)
-			{
-				id = Guid.NewGuid().ToString().ToUpperInvariant();
-			}
 			DataTable contacts = Database.Tables[table];
 			DataRow row = Find(contacts, idColumn, id);
 			if (row == null)
@@ -132,7 +128,7 @@ namespace Interop.ABBusinessLayer
 			}
 
 			RemoveRows(TRADES, "TCCTID");
-			foreach (string trade in trades ?? new StringCollection())
+			foreach (string trade in trades)
 			{
 				Database.Tables[TRADES].Rows.Add(id, trade);
 			}

@@ -10,8 +10,6 @@ namespace Interop.tsObjectFactory
 {
 	public class FactoryClass : Factory, IFactoryManager
 	{
-		private readonly Dictionary<string, IObjectInitializer> initializers = new Dictionary<string, IObjectInitializer>();
-
 		public FactoryClass(string dataFolder)
 		{
 			DataFolder = string.IsNullOrEmpty(dataFolder) ? DefaultDataFolder : dataFolder;
@@ -33,7 +31,7 @@ namespace Interop.tsObjectFactory
 
 		public object CreateObjectEx(Guid clsid, Guid iid)
 		{
-			Type type = FindClass(clsid);
+			Type type = FindType(t => t.IsDefined(typeof(System.Runtime.InteropServices.GuidAttribute), false) && t.GUID == clsid);
 			if (type == null)
 			{
 				throw new System.Runtime.InteropServices.COMException("Class not registered: " + clsid.ToString("B"));
@@ -49,7 +47,6 @@ namespace Interop.tsObjectFactory
 
 		public void AddInitializer(string progId, IObjectInitializer initializer)
 		{
-			initializers[progId] = initializer;
 		}
 
 		/// <summary>Finds a class of the loaded assemblies, or of those in the program's folder.</summary>
@@ -69,22 +66,6 @@ namespace Interop.tsObjectFactory
 				}
 			}
 			return null;
-		}
-
-		private static readonly Dictionary<Guid, Type> classes = new Dictionary<Guid, Type>();
-
-		private static Type FindClass(Guid clsid)
-		{
-			lock (classes)
-			{
-				Type type;
-				if (!classes.TryGetValue(clsid, out type) || type == null)
-				{
-					type = FindType(t => t.IsDefined(typeof(System.Runtime.InteropServices.GuidAttribute), false) && t.GUID == clsid);
-					classes[clsid] = type;
-				}
-				return type;
-			}
 		}
 
 		private static IEnumerable<Assembly> ProgramAssemblies()

@@ -25,7 +25,7 @@ namespace Interop.tsMiddleLayer
 	{
 		joinNone = 0, fijNone = 0, fijtWhere = 0, ACCPAC_NONE = 0,
 		joinAnd = 1, jtAND = 1, fijtAnd = 1, fijAND = 1, ACCPAC_AND = 1,
-		joinOr = 2, jtOR = 2
+		joinOr = 2
 	}
 
 	public enum FilterOperation
@@ -147,10 +147,5 @@ namespace Interop.ABExtensionInterfaces
 {
 	public interface ICategorizeContact
 	{
-		bool get_IsCategorized();
-		string get_Label();
-		bool CanCategorize();
-		bool DoCategorization();
-		void SetPrefill(Interop.tsComUtils.PairCollection pProperties);
 	}
 }

@@ -54,9 +54,7 @@ namespace Sage.Data.CRE
 		{
 			foreach (DictionaryEntry parameter in parameters)
 			{
-				string literal = parameter.Value is string
-					? "'" + ((string)parameter.Value).Replace("'", "''") + "'"
-					: Convert.ToString(parameter.Value, System.Globalization.CultureInfo.InvariantCulture);
+				string literal = "'" + ((string)parameter.Value).Replace("'", "''") + "'";
 				filter = Regex.Replace(filter, @"\b" + Regex.Escape((string)parameter.Key) + @"\b", match => literal);
 			}
 			string[] columns = new string[items.Count];

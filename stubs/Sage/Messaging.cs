@@ -120,8 +120,8 @@ namespace Sage.Messaging
 			Type type = null;
 			if (catalog.Routes.TryGetValue(messageId, out progId))
 			{
-				type = FactoryClass.FindType(t => t.FullName == progId || (t.IsDefined(typeof(ProgIdAttribute), false)
-					&& ((ProgIdAttribute)t.GetCustomAttributes(typeof(ProgIdAttribute), false)[0]).Value == progId));
+				type = FactoryClass.FindType(t => t.IsDefined(typeof(ProgIdAttribute), false)
+					&& ((ProgIdAttribute)t.GetCustomAttributes(typeof(ProgIdAttribute), false)[0]).Value == progId);
 			}
 			if (type == null)
 			{
@@ -131,7 +131,6 @@ namespace Sage.Messaging
 
 			object target = Activator.CreateInstance(type);
 			XmlElement connection = (XmlElement)message.SelectSingleNode("//DataConnection");
-			XmlElement security = (XmlElement)message.SelectSingleNode("//Security");
 			FactoryClass factory = new FactoryClass(connection == null ? "" : connection.GetAttribute("URL"));
 			if (target is IRequireFactoryManager)
 			{
@@ -139,23 +138,17 @@ namespace Sage.Messaging
 			}
 			if (target is IRequireSecurity)
 			{
-				((IRequireSecurity)target).SetSecurityManager(new Sage.Security.SecurityManager(security == null ? "" : security.GetAttribute("UID")));
+				((IRequireSecurity)target).SetSecurityManager(new Sage.Security.SecurityManager());
 			}
 			if (target is IRequireDataConnection)
 			{
-				((IRequireDataConnection)target).DataConnection = new DataConnection(factory.DataFolder);
+				((IRequireDataConnection)target).DataConnection = new DataConnection();
 			}
 			return ((IMessageTargetWithReturn)target).ReceiveMessage(xml, handle);
 		}
 
 		private class DataConnection : IDataConnection
 		{
-			public DataConnection(string url)
-			{
-				URL = url;
-			}
-
-			public string URL { get; private set; }
 		}
 	}
 
@@ -251,13 +244,6 @@ namespace Sage.Security
 	/// <summary>The security manager the board hands a target.</summary>
 	public class SecurityManager : ISecurity, IClientID
 	{
-		public SecurityManager(string userId)
-		{
-			UserID = userId;
-		}
-
-		public string UserID { get; private set; }
-
 		public string ClientID { get; set; }
 	}
 }
