@@ -118,8 +118,9 @@ namespace Interop.ABBusinessLayer
 				foreach (string map in addressFields)
 				{
 					string[] pair = map.Split('=');
-					address[pair[1]] = Get(addressTypes[type] + pair[0]);
-					given |= Get(addressTypes[type] + pair[0]).Length > 0;
+					string value = Get(addressTypes[type] + pair[0]);
+					address[pair[1]] = value;
+					given |= value.Length > 0;
 				}
 				if (given)
 				{
@@ -194,7 +195,8 @@ namespace Interop.ABBusinessLayer
 			return found.Length > 0 ? found[0] : null;
 		}
 
-		private DataRow[] Rows(string rowsTable, string column)
+		/// <summary>The rows of the table whose column holds this contact's ID.</summary>
+		protected DataRow[] Rows(string rowsTable, string column)
 		{
 			return Database.Tables[rowsTable].Select(column + " = '" + id.Replace("'", "''") + "'");
 		}

@@ -225,7 +225,7 @@ namespace Interop.ABBusinessLayer
 		/// <summary>A company that persons belong to cannot be deleted.</summary>
 		public bool CanDelete(out string constraints)
 		{
-			int persons = Database.Tables["ABM_MASTER_PERSON"].Select("PCCTID = '" + ID.Replace("'", "''") + "'").Length;
+			int persons = Rows("ABM_MASTER_PERSON", "PCCTID").Length;
 			constraints = persons > 0 ? persons + " person(s) belonging to the company" : "";
 			return persons == 0;
 		}
