@@ -112,6 +112,8 @@ namespace Tests
 			InsertPerson("Ann", acme);
 
 			Assert.Equal("Acme,Beta", Target.Names(Company("GetCompaniesUpdatedAfterDateTime", "<Company DateTimeStamp='" + Stamp(before.AddSeconds(-2)) + "'/>"), "Companies/Company/@Name"));
+			// Saved on a later day than the stamp, though earlier in the day.
+			Assert.Equal("Acme,Beta", Target.Names(Company("GetCompaniesUpdatedAfterDateTime", "<Company DateTimeStamp='" + Stamp(DateTime.Today.AddSeconds(-2)) + "'/>"), "Companies/Company/@Name"));
 			// The stamp is moved one second on, so records saved within that second are left out.
 			Assert.Equal("", Target.Names(Company("GetCompaniesUpdatedAfterDateTime", "<Company DateTimeStamp='" + Stamp(DateTime.Now.AddSeconds(-0.5)) + "'/>"), "Companies/Company/@Name"));
 		}
@@ -212,6 +214,7 @@ namespace Tests
 			InsertPerson("Bob", acme);
 
 			Assert.Equal("Ann,Bob", Target.Names(Person("GetPersonsUpdatedAfterDateTime", "<Person DateTimeStamp='" + Stamp(before.AddSeconds(-2)) + "'/>"), "Persons/Person/@Name"));
+			Assert.Equal("Ann,Bob", Target.Names(Person("GetPersonsUpdatedAfterDateTime", "<Person DateTimeStamp='" + Stamp(DateTime.Today.AddSeconds(-2)) + "'/>"), "Persons/Person/@Name"));
 			Assert.Equal("", Target.Names(Person("GetPersonsUpdatedAfterDateTime", "<Person DateTimeStamp='" + Stamp(DateTime.Now.AddSeconds(-0.5)) + "'/>"), "Persons/Person/@Name"));
 		}
 

@@ -624,15 +624,19 @@ namespace abMiddleLayerTargets
             dateTimeStamp = dateTimeStamp + new TimeSpan(0, 0, 1);
             
             // Filter items are applied in the order they are added, and each carries its join
-            // type. The company type test goes first, and the date and time stamp tests follow
-            // with AND, so only companies saved after the stamp match. Changing the order or the
-            // join types changes which records match.
+            // type. The date stamp holds the day and the time stamp the time of day, so the items
+            // read: company AND (on the stamp's day AND later in the day, OR on a later day)
+            // AND company. Changing the order or the join types changes which records match.
             _AddFilterToCollection(filter, FilterItemJoinType.jtAND, "Type",
                     FilterOperation.fopEQUAL, ContactTypeEnum.ctEnumCompany);
             _AddFilterToCollection(filter, FilterItemJoinType.jtAND, "_datestamp_",
-                FilterOperation.fopGREATERTHAN, dateTimeStamp);
+                FilterOperation.fopEQUAL, dateTimeStamp);
             _AddFilterToCollection(filter, FilterItemJoinType.jtAND, "_timestamp_",
                 FilterOperation.fopGREATERTHAN, dateTimeStamp);
+            _AddFilterToCollection(filter, FilterItemJoinType.jtOR, "_datestamp_",
+                FilterOperation.fopGREATERTHAN, dateTimeStamp);
+            _AddFilterToCollection(filter, FilterItemJoinType.jtAND, "Type",
+                    FilterOperation.fopEQUAL, ContactTypeEnum.ctEnumCompany);
             
             
 

@@ -235,13 +235,23 @@ namespace abMiddleLayerTargets
                 FilterItemJoinType.ACCPAC_NONE,
                 "Type", FilterOperation.ACCPAC_EQ, ContactTypeEnum.ACCPAC_PERSON);
 
+            //the date stamp holds the day and the time stamp the time of day: a person changed on the sync day at or after its time,
+            //or on any later day, matches (Person AND same day AND time OR later day, AND Person).
             this._AddFilterToCollection(serchFilter,
                 FilterItemJoinType.ACCPAC_AND,
-                "_datestamp_", FilterOperation.ACCPAC_GTEQ, (object)lastSync);
+                "_datestamp_", FilterOperation.ACCPAC_EQ, (object)lastSync);
 
             this._AddFilterToCollection(serchFilter,
                 FilterItemJoinType.ACCPAC_AND,
                 "_timestamp_", FilterOperation.ACCPAC_GTEQ, (object)lastSync);
+
+            this._AddFilterToCollection(serchFilter,
+                FilterItemJoinType.ACCPAC_OR,
+                "_datestamp_", FilterOperation.ACCPAC_GT, (object)lastSync);
+
+            this._AddFilterToCollection(serchFilter,
+                FilterItemJoinType.ACCPAC_AND,
+                "Type", FilterOperation.ACCPAC_EQ, ContactTypeEnum.ACCPAC_PERSON);
 
 
 

@@ -123,7 +123,12 @@ namespace Interop.ABBusinessLayer
 		private static bool Compare(object value, FilterItem item)
 		{
 			object wanted = item.Value;
-			if (wanted != null && value != null)
+			if (wanted is DateTime)
+			{
+				// The date stamp compares by date alone, the time stamp by time of day.
+				wanted = value is TimeSpan ? (object)((DateTime)wanted).TimeOfDay : ((DateTime)wanted).Date;
+			}
+			else if (wanted != null && value != null)
 			{
 				wanted = value is Enum ? Enum.ToObject(value.GetType(), Convert.ToInt32(wanted)) : Convert.ChangeType(wanted, value.GetType());
 			}
@@ -162,13 +167,14 @@ namespace Interop.ABBusinessLayer
 			return Comparer.Default.Compare(first, second);
 		}
 
-		/// <summary>Property names are those of IContact, ICompany and IPerson2, and the two stamps.</summary>
+		/// <summary>Property names are those of IContact, ICompany and IPerson2, and the two stamps:
+		/// the last-saved date and its time of day.</summary>
 		private static bool TryGetValue(ContactObject contact, string property, out object value)
 		{
 			value = null;
 			if (property == DATESTAMP || property == TIMESTAMP)
 			{
-				value = contact.Stamp;
+				value = property == DATESTAMP ? (object)contact.Stamp.Date : contact.Stamp.TimeOfDay;
 				return true;
 			}
 			System.Reflection.PropertyInfo declared = (contact is ICompany ? typeof(ICompany) : typeof(IPerson2)).GetProperty(property);

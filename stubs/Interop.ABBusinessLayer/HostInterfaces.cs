@@ -25,14 +25,14 @@ namespace Interop.tsMiddleLayer
 	{
 		joinNone = 0, fijNone = 0, fijtWhere = 0, ACCPAC_NONE = 0,
 		joinAnd = 1, jtAND = 1, fijtAnd = 1, fijAND = 1, ACCPAC_AND = 1,
-		joinOr = 2
+		joinOr = 2, jtOR = 2, ACCPAC_OR = 2
 	}
 
 	public enum FilterOperation
 	{
 		foEqual = 0, foEquals = 0, fopEQUAL = 0, ACCPAC_EQ = 0,
 		foNot_Equal = 1,
-		fopGREATERTHAN = 2,
+		fopGREATERTHAN = 2, ACCPAC_GT = 2,
 		ACCPAC_GTEQ = 3
 	}
 
