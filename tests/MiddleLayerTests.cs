@@ -104,6 +104,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void OneTranslatorGivesACompanyWithoutTradesNoneOfTheLastCompanys()
+		{
+			const string copy = "<xsl:stylesheet version='1.0' xmlns:xsl='http://www.w3.org/1999/XSL/Transform'><xsl:template match='/'><xsl:copy-of select='.'/></xsl:template></xsl:stylesheet>";
+			ABToXMLTranslator.TranslateToXML translator = new ABToXMLTranslator.TranslateToXML();
+			Interop.ABBusinessLayer.CompanyClass traded = new Interop.ABBusinessLayer.CompanyClass();
+			traded.Trades.Add("Plumbing");
+			Assert.Contains("Plumbing", translator.CompanyToXML(traded, copy));
+			Interop.ABBusinessLayer.CompanyClass untraded = new Interop.ABBusinessLayer.CompanyClass();
+			untraded.Trades = null;
+			Assert.DoesNotContain("Plumbing", translator.CompanyToXML(untraded, copy));
+		}
+
+		[Fact]
 		public void CompaniesUpdatedAfterAStampComeOldestFirstAndLeavePersonsOut()
 		{
 			DateTime before = DateTime.Now;

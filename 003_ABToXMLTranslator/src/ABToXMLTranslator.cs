@@ -29,7 +29,7 @@ namespace ABToXMLTranslator {
             }
             // The callback runs during GetProperties, so this field must be filled before
             // CompanyToXML appends it. If the company has no StringCollection property, the field
-            // keeps the value from the last call on this instance, or "" on the first.
+            // keeps the "" that CompanyToXML set before GetProperties.
             this.tradesNodes = oXML.DocumentElement.InnerXml;
             // Returning false marks the collection as handled here. Only a StringCollection is
             // claimed; every other property returns true.
@@ -53,6 +53,7 @@ namespace ABToXMLTranslator {
          ObjectToXML oto = new ObjectToXML();
          // Subscribe before GetProperties, or the trades are never captured.
          oto.Translate += new translateComplexObject( this.objectTranslator );
+         this.tradesNodes = "";
          oto.StartDocument();
          XmlWriter xWriter = oto.GetWriter();
          xWriter.WriteStartElement( "Company" );
