@@ -137,8 +137,10 @@ namespace abMessageTargetBase
 			Assembly me = Assembly.GetExecutingAssembly();
 			// Stylesheets are embedded resources named with the namespace prefix, so
 			// "companytohierarchy.xsl" loads as "abMessageTargetBase.companytohierarchy.xsl".
-			StreamReader sr = new StreamReader(me.GetManifestResourceStream("abMessageTargetBase." + styleSheetName));
-			return sr.ReadToEnd();
+			using (StreamReader sr = new StreamReader(me.GetManifestResourceStream("abMessageTargetBase." + styleSheetName)))
+			{
+				return sr.ReadToEnd();
+			}
 		}
 
 		protected string _LoadAndTranslateContacts(StringCollection contactIds)
@@ -239,8 +241,9 @@ namespace abMessageTargetBase
 						// of a 0 or 1  for a true value or being 'true' for a true value
 						// of course being 0 and 1, nothing can convert with specificity from
 						// one to the other.
-						// so the following ridiculous statement
-						initialView = Convert.ToBoolean(viewNode.Attributes.GetNamedItem(VIEW_INITIALVIEW).Value);
+						// so "1" is taken as true, and anything else goes through Convert
+						string initialViewValue = viewNode.Attributes.GetNamedItem(VIEW_INITIALVIEW).Value;
+						initialView = initialViewValue == "1" || Convert.ToBoolean(initialViewValue);
 					}
 					catch
 					{

@@ -372,8 +372,7 @@ namespace abMessageTargetBase
 			System.IO.StringWriter sw = new System.IO.StringWriter();
 			System.Xml.XmlTextWriter xw = new System.Xml.XmlTextWriter(sw);
 
-			// An element name may not contain a space, so XmlTextWriter throws here.
-			xw.WriteStartElement("Unknown Error");			
+			xw.WriteStartElement("UnknownError");			
 			xw.WriteAttributeString("Message", sMessage);												
 			xw.WriteEndElement();
 			
