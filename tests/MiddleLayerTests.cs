@@ -117,6 +117,15 @@ namespace Tests
 		}
 
 		[Fact]
+		public void XmlFillsACompanyPropertyThatHoldsNull()
+		{
+			Interop.ABBusinessLayer.CompanyClass company = new Interop.ABBusinessLayer.CompanyClass();
+			company.Name = null;
+			new garviVio.XMLToObject().PopulateObject("Interop.ABBusinessLayer.dll", "ICompany", "<Company Name='Acme'/>", company);
+			Assert.Equal("Acme", company.Name);
+		}
+
+		[Fact]
 		public void CompaniesUpdatedAfterAStampComeOldestFirstAndLeavePersonsOut()
 		{
 			DateTime before = DateTime.Now;

@@ -45,8 +45,7 @@ namespace garviVio
 
                             try
                             {
-                                // Read failures are swallowed; the value then stays null and the
-                                // default assignment is skipped.
+                                // Read failures are swallowed; the value then stays null.
                                 currentVal = walkthis.GetType().InvokeMember(iProp.Name, BindingFlags.GetProperty, null, walkthis, null);
                             }
                             catch { }
@@ -57,9 +56,8 @@ namespace garviVio
                             if (SetProperty != null)
                                 bTranslated = SetProperty(walkthis, iProp.Name, (iNode == null?"":iNode.Value));
 
-                            // Only properties that already hold a non-null value are assigned, so
-                            // null properties are never filled from XML.
-                            if (!bTranslated && currentVal != null && iProp.CanWrite)
+                            // A writable property is assigned whether or not it holds a value yet.
+                            if (!bTranslated && iProp.CanWrite)
                             {
                                 // now, attempt to set it from the read value in xml
                                 if (iNode != null)
