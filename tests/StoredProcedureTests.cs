@@ -42,7 +42,7 @@ namespace Tests
 			return typeof(StoredProcedures).Assembly.GetType("Sage.LiveCode.CodeSpace." + type).GetMethod(function).Invoke(null, arguments);
 		}
 
-		private static DataSet Numbers(params int[] values)
+		private static DataSet Numbers(params object[] values)
 		{
 			DataSet rows = new DataSet();
 			DataTable table = rows.Tables.Add();
@@ -93,10 +93,11 @@ namespace Tests
 			Assert.Equal(3, trades.Tables[0].Rows[0]["COUNT_RESULTS"]);
 			Assert.Single(trades.Tables);
 
-			DataSet numbers = Numbers(2, 9, 4);
+			// A null holds no value: it is left out of the sum and of the average's count.
+			DataSet numbers = Numbers(2, 9, DBNull.Value, 4);
 			LiveCode("Aggregates", "AVG", numbers, "N");
 			Assert.Equal(5.0, numbers.Tables[0].Rows[0]["AVG_RESULTS"]);
-			numbers = Numbers(2, 9, 4);
+			numbers = Numbers(2, 9, DBNull.Value, 4);
 			LiveCode("Aggregates", "SUM", numbers, "N");
 			Assert.Equal(15.0, numbers.Tables[0].Rows[0]["SUM_RESULTS"]);
 		}
@@ -118,10 +119,13 @@ namespace Tests
 			DataSet trades = StoredProcedures.spGetAllTrades(Bridge, out count);
 			LiveCode("Aggregates", "MIN", trades, "TTRADE");
 			Assert.Equal("Plumbing", trades.Tables[0].Rows[0]["MIN_RESULTS"]);
-			DataSet numbers = Numbers(7, 3, 5);
+			DataSet numbers = Numbers(7, DBNull.Value, 3, 5);
 			LiveCode("Aggregates", "MAX", numbers, "N");
 			Assert.Equal(typeof(int), numbers.Tables[0].Columns["MAX_RESULTS"].DataType);
 			Assert.Equal(7, numbers.Tables[0].Rows[0]["MAX_RESULTS"]);
+			numbers = Numbers(7, DBNull.Value, 3, 5);
+			LiveCode("Aggregates", "MIN", numbers, "N");
+			Assert.Equal(3, numbers.Tables[0].Rows[0]["MIN_RESULTS"]);
 			numbers = Numbers(7, 3, 5);
 			LiveCode("Aggregates", "MIN", numbers, "Missing");
 			Assert.Equal(0, numbers.Tables[0].Rows[0]["MIN_RESULTS"]);

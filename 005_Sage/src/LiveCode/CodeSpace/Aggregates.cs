@@ -44,18 +44,30 @@ namespace Sage.LiveCode.CodeSpace
 
             double sum = 0;
             double converted;
+            int valueCount = 0;
             if (table.Rows.Count != 0)
             {
                 foreach (DataRow dataRow in table.Rows)
                 {
-                    // Each value is converted to double, so mixed integer widths add up alike.
-                    converted = (double)Convert.ChangeType(dataRow[fieldName], typeof(double));
+                    // A null holds no value, so it counts neither in the sum nor in the division.
+                    if (dataRow.IsNull(fieldName))
+                    {
+                        continue;
+                    }
+                    // Each value is converted to double, so mixed integer widths add up alike; a
+                    // char goes by its code, as Convert takes no char to double.
+                    object value = dataRow[fieldName];
+                    converted = (double)Convert.ChangeType(value is char ? Convert.ToInt32(value) : value, typeof(double));
                     sum += converted;
+                    valueCount++;
                 }
 
-                // Rows 2, 4 and 9 give 15 / 3 = 5. An empty table skips the division and reports
-                // 0.
-                sum /= table.Rows.Count;
+                // Rows 2, 4, null and 9 give 15 / 3 = 5. A table with no values skips the division
+                // and reports 0.
+                if (valueCount != 0)
+                {
+                    sum /= valueCount;
+                }
             }
 
             UpdateDataSetWithValue(dataSet, "AVG_RESULTS", typeof(double), sum);
@@ -94,9 +106,15 @@ namespace Sage.LiveCode.CodeSpace
             double converted;
             foreach (DataRow dataRow in table.Rows)
             {
+                // A null holds no value, so it adds nothing.
+                if (dataRow.IsNull(fieldName))
+                {
+                    continue;
+                }
                 // Values are summed as doubles, so the result column is double whatever the source
-                // type.
-                converted = (double)Convert.ChangeType(dataRow[fieldName], typeof(double));
+                // type; a char goes by its code, as in AVG.
+                object value = dataRow[fieldName];
+                converted = (double)Convert.ChangeType(value is char ? Convert.ToInt32(value) : value, typeof(double));
                 sum += converted;
             }
 
@@ -151,13 +169,16 @@ namespace Sage.LiveCode.CodeSpace
             // Add all items in the column to the ArrayList. We'll then sort
             // the ArrayList and return the smallest value. Inefficient, but
             // easier to implement than a binary search tree or some such thing.
-            // We don't have to worry about null or empty values, because LiveCode will
-            // only call this function when there is at least one value in the result set
+            // A null holds no value and compares with none, so it is left out; LiveCode will
+            // only call this function when there is at least one row in the result set
 
             ArrayList columnData = new ArrayList();
             foreach (DataRow dataRow in table.Rows)
             {
-                columnData.Add(dataRow[selectField]);
+                if (!dataRow.IsNull(selectField))
+                {
+                    columnData.Add(dataRow[selectField]);
+                }
             }
 
             // ArrayList.Sort uses each element's own comparison and puts them in ascending order.
@@ -171,7 +192,7 @@ namespace Sage.LiveCode.CodeSpace
             }
             else
             {
-                // This should never happen, but still.
+                // Every value was null.
                 UpdateDataSetWithValue(dataSet, "MIN_RESULTS", typeof(int), 0);
             }
         }
@@ -198,10 +219,14 @@ namespace Sage.LiveCode.CodeSpace
                 return;
             }
 
+            // As in MIN, nulls are left out.
             ArrayList columnData = new ArrayList();
             foreach (DataRow dataRow in table.Rows)
             {
-                columnData.Add(dataRow[selectField]);
+                if (!dataRow.IsNull(selectField))
+                {
+                    columnData.Add(dataRow[selectField]);
+                }
             }
 
             columnData.Sort();
@@ -213,7 +238,7 @@ namespace Sage.LiveCode.CodeSpace
             }
             else
             {
-                // This should never happen, but still.
+                // Every value was null.
                 UpdateDataSetWithValue(dataSet, "MAX_RESULTS", typeof(int), 0);
             }
         }

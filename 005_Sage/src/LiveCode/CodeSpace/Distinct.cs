@@ -42,7 +42,8 @@ namespace Sage.LiveCode.CodeSpace
                         // 'x0001' is just a unique character to keep the single string
                         // from being mistaken. It could be anything that is
                         // is very unlikely to be a part of any flat field data.
-                        rowId += String.Format("{0}\x0001", id.ToString());
+                        // A null field gives \x0002, so it stays apart from an empty string.
+                        rowId += String.Format("{0}\x0001", id is DBNull ? "\x0002" : id.ToString());
                     }
 
                     // Make sure the row isn't already in the hash table. If so, then ignore it.

@@ -66,12 +66,12 @@ namespace Sage.STO.ABStoredProcedures
 			// The empty filter reads every row. The empty hashtables mean no parameters, no LIKE
 			// patterns and no renamed columns. LockAction.None reads without taking locks.
 			main = dbconnection.ExecuteScan("ABM_MASTER_PERSON", "",parameterslist, likeslist, itemlist, old_names,LockAction.None, "");
-			// add the table
-			resultDS.Tables.Add(main);
 
 			// return the resulting dataset
 			if (main != null)
 			{
+				// add the table
+				resultDS.Tables.Add(main);
 				// An empty sort string leaves rows in the order the scan returned them.
 				resultDS.Tables[0].DefaultView.Sort = "";
 				// This is reached only when the scan returned a table. Otherwise recordsaffected
@@ -127,12 +127,12 @@ namespace Sage.STO.ABStoredProcedures
 			
 			// The empty filter reads every company row, with no parameters and no locking.
 			main = dbconnection.ExecuteScan("ABM_MASTER_COMPANY", "",parameterslist, likeslist, itemlist, old_names,LockAction.None, "");
-			// add the table
-			resultDS.Tables.Add(main);
 
 			// return the resulting dataset
 			if (main != null)
 			{
+				// add the table
+				resultDS.Tables.Add(main);
 				// An empty sort keeps the scan order.
 				resultDS.Tables[0].DefaultView.Sort = "";
 				recordsaffected = resultDS.Tables[0].Rows.Count;
@@ -177,12 +177,12 @@ namespace Sage.STO.ABStoredProcedures
 			// maps "__paramTCCTID" to the argument, so the key added above and the token in this
 			// string must match exactly.
 			main = dbconnection.ExecuteScan("ABM_MASTER_COMPANY_TRADE"," TCCTID = " + "__paramTCCTID " ,parameterslist, likeslist, itemlist, old_names,LockAction.None, "");
-			// add the table
-			resultDS.Tables.Add(main);
 
 			// return the resulting dataset
 			if (main != null)
 			{
+				// add the table
+				resultDS.Tables.Add(main);
 				resultDS.Tables[0].DefaultView.Sort = "";
 				recordsaffected = resultDS.Tables[0].Rows.Count;
 			}
@@ -235,12 +235,12 @@ namespace Sage.STO.ABStoredProcedures
 			// ATYPE = 1 limits rows to street addresses, as in the original query. "__paramACTID"
 			// must match the key added to parameterslist.
 			main = dbconnection.ExecuteScan("ABM_MASTER_COMPANY_PERSON_ADDRESS"," ACTID = " + "__paramACTID   AND   ATYPE = 1 " ,parameterslist, likeslist, itemlist, old_names,LockAction.None, "");
-			// add the table
-			resultDS.Tables.Add(main);
 
 			// return the resulting dataset
 			if (main != null)
 			{
+				// add the table
+				resultDS.Tables.Add(main);
 				resultDS.Tables[0].DefaultView.Sort = "";
 				recordsaffected = resultDS.Tables[0].Rows.Count;
 			}
@@ -292,12 +292,12 @@ namespace Sage.STO.ABStoredProcedures
 			// There is no parameter here, so ATYPE = 1 is a literal filter over the whole address
 			// table.
 			main = dbconnection.ExecuteScan("ABM_MASTER_COMPANY_PERSON_ADDRESS", " ATYPE = 1 ",parameterslist, likeslist, itemlist, old_names,LockAction.None, "");
-			// add the table
-			resultDS.Tables.Add(main);
 
 			// return the resulting dataset
 			if (main != null)
 			{
+				// add the table
+				resultDS.Tables.Add(main);
 				resultDS.Tables[0].DefaultView.Sort = "";
 				recordsaffected = resultDS.Tables[0].Rows.Count;
 			}
@@ -337,12 +337,12 @@ namespace Sage.STO.ABStoredProcedures
 			
 			// The empty filter returns the trades of every company.
 			main = dbconnection.ExecuteScan("ABM_MASTER_COMPANY_TRADE", "",parameterslist, likeslist, itemlist, old_names,LockAction.None, "");
-			// add the table
-			resultDS.Tables.Add(main);
 
 			// return the resulting dataset
 			if (main != null)
 			{
+				// add the table
+				resultDS.Tables.Add(main);
 				resultDS.Tables[0].DefaultView.Sort = "";
 				recordsaffected = resultDS.Tables[0].Rows.Count;
 			}
