@@ -215,6 +215,7 @@ namespace Sage.CRE.ABCommonInterfaces
 			// Closing the modal dialog from its title bar also yields Cancel.
 			DialogResult result = createDialog.DialogResult;
 			ContactButton contactActionSelected = createDialog.ContactButtonChecked;
+			createDialog.Dispose();
 			
 			if (result == DialogResult.Cancel)
 			{
