@@ -37,18 +37,9 @@ namespace garviVio
                     {
                         try
                         {
-                            // first, get a value of the current object's matching property
-                            Object currentVal = null;
                             // Attributes of the root element are matched to properties by exact
                             // name.
                             XmlNode iNode = m_Reader.DocumentElement.Attributes.GetNamedItem(iProp.Name);
-
-                            try
-                            {
-                                // Read failures are swallowed; the value then stays null.
-                                currentVal = walkthis.GetType().InvokeMember(iProp.Name, BindingFlags.GetProperty, null, walkthis, null);
-                            }
-                            catch { }
 
                             bool bTranslated = false;
 
