@@ -24,8 +24,8 @@ namespace abMiddleLayerTargets
 	public class ABCompanyTarget : ABMessageTarget
 	{
         /// <summary>
-        /// These are error codes carried in error responses. 56 and 57 are written as literals in
-        /// the methods below.
+        /// These are error codes carried in error responses. The shared codes 56 and 57 come from
+        /// ABTarget.
         /// </summary>
         private const int COMPANY_ID_NOT_VALID_FOR_INSERT_COMMAND = 1201;
         private const int COMPANY_MISSING_REQUIRED_FIELD = 1202;
@@ -58,7 +58,7 @@ namespace abMiddleLayerTargets
                     }
                     catch
                     {
-                        response = _CreateErrorResponse(_FormatErrorString(56, "Company ID is invalid or unspecified."));
+                        response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_INVALID_OR_MISSING_ID, "Company ID is invalid or unspecified."));
                         return response;
                     }
                     
@@ -80,7 +80,7 @@ namespace abMiddleLayerTargets
                 }
                 else
                 {
-                    response = _CreateErrorResponse(_FormatErrorString(57, "Company node not found."));
+                    response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_MISSING_DATA_NODE, "Company node not found."));
                 }
             }
             catch (System.Exception e)
@@ -135,7 +135,7 @@ namespace abMiddleLayerTargets
                 }
                 else
                 {
-                    response = _CreateErrorResponse(_FormatErrorString(57, "Company node not found."));
+                    response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_MISSING_DATA_NODE, "Company node not found."));
                 }
             }
             catch (System.Exception e)
@@ -399,7 +399,7 @@ namespace abMiddleLayerTargets
                 }
                 else
                 {
-                    response = _CreateErrorResponse(_FormatErrorString(57, "Company node not found."));
+                    response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_MISSING_DATA_NODE, "Company node not found."));
                 }
             }
             catch (System.Exception e)
@@ -431,7 +431,7 @@ namespace abMiddleLayerTargets
                     }
                     catch
                     {
-                        response = _CreateErrorResponse(_FormatErrorString(56, "Company ID is invalid or unspecified."));
+                        response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_INVALID_OR_MISSING_ID, "Company ID is invalid or unspecified."));
                         return response;
                     }
                     
@@ -449,7 +449,7 @@ namespace abMiddleLayerTargets
                 }
                 else
                 {
-                    response = _CreateErrorResponse(_FormatErrorString(57, "Company node not found."));
+                    response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_MISSING_DATA_NODE, "Company node not found."));
                 }
 
 			}
@@ -477,7 +477,7 @@ namespace abMiddleLayerTargets
                     }
                     catch
                     {
-                        response = _CreateErrorResponse(_FormatErrorString(56, "Company ID is invalid or unspecified."));
+                        response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_INVALID_OR_MISSING_ID, "Company ID is invalid or unspecified."));
                         return response;
                     }
 
@@ -488,7 +488,7 @@ namespace abMiddleLayerTargets
 				}
 				else
 				{
-                    response = _CreateErrorResponse(_FormatErrorString(57, "Company node not found."));
+                    response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_MISSING_DATA_NODE, "Company node not found."));
 				}
 
 			}

@@ -67,7 +67,7 @@ namespace abMessageTargetBase
 		{
 			IMessageTypeDescriptorReader reader = new MessageTypeDescriptorReader(xmlMsgTypeDescriptor);
 			IMessageTypeDescriptorIterator iterator;
-			string targetResponse = _CreateErrorResponse(this._FormatErrorString(55, "Command is invalid"));
+			string targetResponse = _CreateErrorResponse(this._FormatErrorString(ERROR_INVALID_COMMAND, "Command is invalid"));
 
 			iterator = reader.Select("//LibraryLicense");
 

@@ -23,8 +23,8 @@ namespace abPresentationLayerTargets
 	public class ABCompanyTarget : abMessageTargetBase.ABMessageTarget
 	{
 		/// <summary>
-		/// Codes 201 to 206 are this target's own; other responses in this file pass literal codes
-		/// 56, 57 and 1001 directly.
+		/// Codes 201 to 206 are this target's own; other responses in this file pass ABTarget's
+		/// codes 56, 57 and 1001.
 		/// </summary>
 		private const int COMPANY_ID_NOT_VALID_FOR_ADD_COMMAND = 201;
 		private const int COMPANY_INVALID_FILTER_NAME = 202;
@@ -74,7 +74,7 @@ namespace abPresentationLayerTargets
                     {
                         // Any failure from Load, including an empty or unknown ID, is reported as
                         // code 56. The early return skips the outer catch and the security check.
-                        strReturn = _CreateErrorResponse(_FormatErrorString(56, "Company ID is invalid or unspecified."));
+                        strReturn = _CreateErrorResponse(_FormatErrorString(ERROR_XML_INVALID_OR_MISSING_ID, "Company ID is invalid or unspecified."));
                         return strReturn;
                     }
 
@@ -116,7 +116,7 @@ namespace abPresentationLayerTargets
                             // A cancel is sent as a success response carrying code 1001, not as an
                             // error response, so callers must inspect the payload to tell it from
                             // a saved company.
-                            strReturn = _CreateSuccessResponse(_FormatErrorString(1001, "User canceled dialog."));
+                            strReturn = _CreateSuccessResponse(_FormatErrorString(WARNING_USER_CANCELED, "User canceled dialog."));
 
                         }
                     }
@@ -129,7 +129,7 @@ namespace abPresentationLayerTargets
                 }
                 else
                 {
-                    strReturn = _CreateErrorResponse(_FormatErrorString(57, "Company node not found."));
+                    strReturn = _CreateErrorResponse(_FormatErrorString(ERROR_XML_MISSING_DATA_NODE, "Company node not found."));
                 }
 			}
 			catch(Exception e)
@@ -210,7 +210,7 @@ namespace abPresentationLayerTargets
                             }
                             else
                             {
-                                strReturn = _CreateSuccessResponse(_FormatErrorString(1001, "User canceled dialog."));
+                                strReturn = _CreateSuccessResponse(_FormatErrorString(WARNING_USER_CANCELED, "User canceled dialog."));
 
                             }
                         }
@@ -225,7 +225,7 @@ namespace abPresentationLayerTargets
                 else
                 {
                     // Code 57 is shared with EditCompany, but the message differs.
-                    strReturn = _CreateErrorResponse(_FormatErrorString(57, "No Company data Specified"));
+                    strReturn = _CreateErrorResponse(_FormatErrorString(ERROR_XML_MISSING_DATA_NODE, "No Company data Specified"));
                 }
             }
             catch (Exception e)
@@ -466,7 +466,7 @@ namespace abPresentationLayerTargets
 							}
 							else
 							{
-								strReturn = _CreateSuccessResponse(_FormatErrorString(1001, "User canceled dialog."));
+								strReturn = _CreateSuccessResponse(_FormatErrorString(WARNING_USER_CANCELED, "User canceled dialog."));
 
 							}
 

@@ -72,12 +72,12 @@ namespace abPresentationLayerTargets
                     } 
                     catch 
                     {
-                        return _CreateErrorResponse(_FormatErrorString(56, "Person ID is invalid or unspecified."));
+                        return _CreateErrorResponse(_FormatErrorString(ERROR_XML_INVALID_OR_MISSING_ID, "Person ID is invalid or unspecified."));
                     }
                 }
                 else
                 {
-                    return _CreateErrorResponse(_FormatErrorString(57, "No Person data specified"));
+                    return _CreateErrorResponse(_FormatErrorString(ERROR_XML_MISSING_DATA_NODE, "No Person data specified"));
                 }
                 // The ID is read from the same Person element the load used; iter is still
                 // positioned on it because the missing-element branch has already returned.
@@ -104,7 +104,7 @@ namespace abPresentationLayerTargets
                     }
                     else
                     {
-                        strXMLResponse = _CreateSuccessResponse(_FormatErrorString(1001, "User canceled dialog."));
+                        strXMLResponse = _CreateSuccessResponse(_FormatErrorString(WARNING_USER_CANCELED, "User canceled dialog."));
                     }
                 }
                 else
@@ -153,7 +153,7 @@ namespace abPresentationLayerTargets
             IMessageTypeDescriptorIterator iter = reader.Select("//Person");
             if (!iter.MoveNext())
             {
-                return _CreateErrorResponse(_FormatErrorString(57, "No Person data specified"));
+                return _CreateErrorResponse(_FormatErrorString(ERROR_XML_MISSING_DATA_NODE, "No Person data specified"));
             }
             // An add request must not carry an ID, since the record is created new; any non-empty
             // ID is refused before any object is built.
@@ -192,7 +192,7 @@ namespace abPresentationLayerTargets
                     }
                     else
                     {
-                        strXMLResponse = _CreateSuccessResponse(_FormatErrorString(1001, "User canceled dialog."));
+                        strXMLResponse = _CreateSuccessResponse(_FormatErrorString(WARNING_USER_CANCELED, "User canceled dialog."));
                     }
                 }
                 else
@@ -402,7 +402,7 @@ namespace abPresentationLayerTargets
                             {
                                 // Cancelling the picklist is reported as a success response with
                                 // code 1001, matching the edit and add dialogs.
-                                strXMLResponse = _CreateSuccessResponse(_FormatErrorString(1001, "User Canceled."));
+                                strXMLResponse = _CreateSuccessResponse(_FormatErrorString(WARNING_USER_CANCELED, "User Canceled."));
                             }
                         }
                     }
