@@ -53,7 +53,7 @@ namespace abMiddleLayerTargets
                     }
                     catch
                     {
-                        response = _CreateErrorResponse(_FormatErrorString(56, "Person ID is invalid or unspecified."));
+                        response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_INVALID_OR_MISSING_ID, "Person ID is invalid or unspecified."));
                         return response;
                     }
 
@@ -73,7 +73,7 @@ namespace abMiddleLayerTargets
                 }
                 else
                 {
-                    response = _CreateErrorResponse(_FormatErrorString(57, "No Person data specified"));
+                    response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_MISSING_DATA_NODE, "No Person data specified"));
                 }
             }
             catch (Exception e)
@@ -121,7 +121,7 @@ namespace abMiddleLayerTargets
                 }
                 else
                 {
-                    response = _CreateErrorResponse(_FormatErrorString(57, "No Person data specified"));
+                    response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_MISSING_DATA_NODE, "No Person data specified"));
                 }
 
             }
@@ -157,7 +157,7 @@ namespace abMiddleLayerTargets
                     }
                     catch
                     {
-                        response = _CreateErrorResponse(_FormatErrorString(56, "Person ID is invalid or unspecified."));
+                        response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_INVALID_OR_MISSING_ID, "Person ID is invalid or unspecified."));
                         return response;
                     }
 
@@ -171,7 +171,7 @@ namespace abMiddleLayerTargets
                 }
                 else
                 {
-                    response = _CreateErrorResponse(_FormatErrorString(57, "Person node not found."));
+                    response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_MISSING_DATA_NODE, "Person node not found."));
                 }
 
             }
@@ -313,7 +313,7 @@ namespace abMiddleLayerTargets
                 }
                 else
                 {
-                    response = _CreateErrorResponse(_FormatErrorString(57, "Person node not found."));
+                    response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_MISSING_DATA_NODE, "Person node not found."));
                 }
             }
             catch (Exception e)
@@ -347,7 +347,7 @@ namespace abMiddleLayerTargets
                     }
                     catch
                     {
-                        response = _CreateErrorResponse(_FormatErrorString(56, "Person ID is invalid or unspecified."));
+                        response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_INVALID_OR_MISSING_ID, "Person ID is invalid or unspecified."));
                         return response;
                     }
                     
@@ -359,7 +359,7 @@ namespace abMiddleLayerTargets
                 }
                 else
                 {
-                    response = _CreateErrorResponse(_FormatErrorString(57, "Person node not found."));
+                    response = _CreateErrorResponse(_FormatErrorString(ERROR_XML_MISSING_DATA_NODE, "Person node not found."));
                 }
             }
             catch (Exception e)
