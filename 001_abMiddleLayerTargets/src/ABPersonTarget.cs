@@ -239,15 +239,15 @@ namespace abMiddleLayerTargets
             //or on any later day, matches (Person AND same day AND time OR later day, AND Person).
             this._AddFilterToCollection(serchFilter,
                 FilterItemJoinType.ACCPAC_AND,
-                "_datestamp_", FilterOperation.ACCPAC_EQ, (object)lastSync);
+                "_datestamp_", FilterOperation.ACCPAC_EQ, lastSync);
 
             this._AddFilterToCollection(serchFilter,
                 FilterItemJoinType.ACCPAC_AND,
-                "_timestamp_", FilterOperation.ACCPAC_GTEQ, (object)lastSync);
+                "_timestamp_", FilterOperation.ACCPAC_GTEQ, lastSync);
 
             this._AddFilterToCollection(serchFilter,
                 FilterItemJoinType.ACCPAC_OR,
-                "_datestamp_", FilterOperation.ACCPAC_GT, (object)lastSync);
+                "_datestamp_", FilterOperation.ACCPAC_GT, lastSync);
 
             this._AddFilterToCollection(serchFilter,
                 FilterItemJoinType.ACCPAC_AND,

@@ -27,7 +27,7 @@ namespace Sage.LiveCode.CodeSpace
 
             DataTable table = dataSet.Tables[0];
 
-            DataColumn column = (DataColumn)table.Columns[fieldName];
+            DataColumn column = table.Columns[fieldName];
             if (column == null)
             {
                 UpdateDataSetWithValue(dataSet, "AVG_RESULTS", typeof(double), 0);
@@ -88,7 +88,7 @@ namespace Sage.LiveCode.CodeSpace
 
             DataTable table = dataSet.Tables[0];
 
-            DataColumn column = (DataColumn)table.Columns[fieldName];
+            DataColumn column = table.Columns[fieldName];
             if (column == null)
             {
                 UpdateDataSetWithValue(dataSet, "SUM_RESULTS", typeof(double), 0);
@@ -159,7 +159,7 @@ namespace Sage.LiveCode.CodeSpace
 
             DataTable table = dataSet.Tables[0];
 
-            DataColumn column = (DataColumn)table.Columns[selectField];
+            DataColumn column = table.Columns[selectField];
             if (column == null)
             {
                 UpdateDataSetWithValue(dataSet, "MIN_RESULTS", typeof(int), 0);
@@ -212,7 +212,7 @@ namespace Sage.LiveCode.CodeSpace
 
             DataTable table = dataSet.Tables[0];
 
-            DataColumn column = (DataColumn)table.Columns[selectField];
+            DataColumn column = table.Columns[selectField];
             if (column == null)
             {
                 UpdateDataSetWithValue(dataSet, "MAX_RESULTS", typeof(int), 0);
