@@ -57,10 +57,9 @@ namespace Sage.LiveCode.CodeSpace
 
                 // The rows that exist in the hash table are the only unique (distinct)
                 // rows at this point. Create a new table out of them.
-                DataTable distinctTable = new DataTable(table.TableName);
-                // Clone copies the schema without rows, so each ItemArray added below fits the
-                // columns.
-                distinctTable = table.Clone();
+                // Clone copies the schema and table name without rows, so each ItemArray added
+                // below fits the columns.
+                DataTable distinctTable = table.Clone();
                 // Hashtable order is not insertion order, so the distinct rows may come out in a
                 // different order than the input.
                 foreach (DataRow dataRow in hashtable.Values)
