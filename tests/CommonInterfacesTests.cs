@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Jobs 23 and 24: the create-or-link dialog and ABPicklistLaunch, under Xvfb.</summary>
+	/// <summary>The create-or-link dialog and ABPicklistLaunch, under Xvfb.</summary>
 	public class CommonInterfacesTests : IDisposable
 	{
 		public void Dispose()

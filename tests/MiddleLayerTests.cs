@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Jobs 1 to 15: the middle-layer company, person and utilities targets.</summary>
+	/// <summary>The middle-layer company, person and utilities targets.</summary>
 	public class MiddleLayerTests
 	{
 		private readonly string folder = Target.NewDataFolder();

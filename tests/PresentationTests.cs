@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Jobs 16 to 21: the dialog and pick list targets over the stand-in dialogs.</summary>
+	/// <summary>The dialog and pick list targets over the stand-in dialogs.</summary>
 	public class PresentationTests : IDisposable
 	{
 		private readonly string folder = Target.NewDataFolder();

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Jobs 25 to 27: the stored procedures over the data bridge, and the LiveCode functions.</summary>
+	/// <summary>The stored procedures over the data bridge, and the LiveCode functions.</summary>
 	public class StoredProcedureTests
 	{
 		private readonly string folder = Target.NewDataFolder();
