@@ -5,7 +5,7 @@ namespace Interop.ABPresentationLayer {
 	using System.Runtime.InteropServices;
 
 	/// <summary>The CoClass CategorizeEstimatingContactClass.</summary>
-	[ComImport, Guid("BE129843-644C-46D4-89B2-E9CE549EBC0D"), ClassInterface((short) 0), TypeLibType((short) 2)]
+	[ComImport, Guid("BE129843-644C-46D4-89B2-E9CE549EBC0D"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	public class CategorizeEstimatingContactClass : Interop.ABExtensionInterfaces.ICategorizeContact, CategorizeEstimatingContact {
 
 		/// <summary>

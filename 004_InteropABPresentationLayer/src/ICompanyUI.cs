@@ -8,7 +8,7 @@ namespace Interop.ABPresentationLayer {
 	/// Base interface for company screens; derived interfaces repeat these members with the same
 	/// DispIds 1 to 3.
 	/// </summary>
-	[ComImport, TypeLibType((short) 4160), Guid("518C4B88-E476-4BAA-BDB2-31697C0B7380")]
+	[ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("518C4B88-E476-4BAA-BDB2-31697C0B7380")]
 	public interface ICompanyUI {
 		/// <summary>
 		/// Properties arrive as a pair collection, not as separate parameters.

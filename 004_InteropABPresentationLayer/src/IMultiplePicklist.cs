@@ -8,7 +8,7 @@ namespace Interop.ABPresentationLayer {
 	/// Adds multi-select to the base pick list; the inherited members are redeclared with "new" so
 	/// the vtable keeps the base order ahead of DispIds 100 and 101.
 	/// </summary>
-	[ComImport, Guid("62B80FAD-D797-4886-A5BB-DACFB4DCAB76"), TypeLibType((short) 4160)]
+	[ComImport, Guid("62B80FAD-D797-4886-A5BB-DACFB4DCAB76"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	public interface IMultiplePicklist : IPicklist {
 		[DispId(1), MethodImpl(MethodImplOptions.InternalCall)]
 		new void AddStockView([In] PicklistStockViewEnum view, [In] bool bInitialView);

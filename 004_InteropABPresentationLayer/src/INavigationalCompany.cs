@@ -8,7 +8,7 @@ namespace Interop.ABPresentationLayer {
 	/// Mirrors INavigationalPerson: DispId 4 is skipped, and SetFilter and SetPicklist take 5 and
 	/// 6.
 	/// </summary>
-	[ComImport, TypeLibType((short) 4160), Guid("CD3E6BDF-059E-4618-AE90-4B12BD14CB96")]
+	[ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("CD3E6BDF-059E-4618-AE90-4B12BD14CB96")]
 	public interface INavigationalCompany : ICompanyUI {
 		[DispId(1), MethodImpl(MethodImplOptions.InternalCall)]
 		new void InitializeCompany([In, MarshalAs(UnmanagedType.Interface)] Interop.tsComUtils.PairCollection pProperties);

@@ -7,7 +7,7 @@ namespace Interop.ABPresentationLayer {
 	/// <summary>
 	/// DispId 4 is skipped; the navigation members start at 5.
 	/// </summary>
-	[ComImport, Guid("19FA098A-2429-4B23-8BD3-5B58618C36BF"), TypeLibType((short) 4160)]
+	[ComImport, Guid("19FA098A-2429-4B23-8BD3-5B58618C36BF"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	public interface INavigationalPerson : IPersonUI {
 		[DispId(1), MethodImpl(MethodImplOptions.InternalCall)]
 		new void InitializePerson([In, MarshalAs(UnmanagedType.Interface)] Interop.tsComUtils.PairCollection pProperties);

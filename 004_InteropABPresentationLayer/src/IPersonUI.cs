@@ -8,7 +8,7 @@ namespace Interop.ABPresentationLayer {
 	/// Base interface for person screens; derived interfaces redeclare these members with the same
 	/// DispIds.
 	/// </summary>
-	[ComImport, TypeLibType((short) 4160), Guid("862D780F-961A-4B45-8159-367F1004C5A1")]
+	[ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("862D780F-961A-4B45-8159-367F1004C5A1")]
 	public interface IPersonUI {
 		[DispId(1), MethodImpl(MethodImplOptions.InternalCall)]
 		void InitializePerson([In, MarshalAs(UnmanagedType.Interface)] Interop.tsComUtils.PairCollection pProperties);

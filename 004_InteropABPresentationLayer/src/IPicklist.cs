@@ -7,7 +7,7 @@ namespace Interop.ABPresentationLayer {
 	/// <summary>
 	/// Base pick list interface; IMultiplePicklist repeats these members with DispIds 1 to 4.
 	/// </summary>
-	[ComImport, Guid("00081EFE-00AF-4B01-82EA-1D4C21343D40"), TypeLibType((short) 4160)]
+	[ComImport, Guid("00081EFE-00AF-4B01-82EA-1D4C21343D40"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	public interface IPicklist {
 		/// <summary>
 		/// bInitialView marks which added view the pick list opens on.

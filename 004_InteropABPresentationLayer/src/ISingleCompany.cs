@@ -7,7 +7,7 @@ namespace Interop.ABPresentationLayer {
 	/// <summary>
 	/// The first three members repeat ICompanyUI with the same DispIds, which must not change.
 	/// </summary>
-	[ComImport, TypeLibType((short) 4160), Guid("4330FBEE-FA47-4104-B8C9-1AD77FA4DD32")]
+	[ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("4330FBEE-FA47-4104-B8C9-1AD77FA4DD32")]
 	public interface ISingleCompany : ICompanyUI {
 		[DispId(1), MethodImpl(MethodImplOptions.InternalCall)]
 		new void InitializeCompany([In, MarshalAs(UnmanagedType.Interface)] Interop.tsComUtils.PairCollection pProperties);

@@ -7,7 +7,7 @@ namespace Interop.ABPresentationLayer {
 	/// <summary>
 	/// The first three members repeat IPersonUI with the same DispIds, which must stay as they are.
 	/// </summary>
-	[ComImport, Guid("105B6116-2936-4A5C-A934-982540540E50"), TypeLibType((short) 4160)]
+	[ComImport, Guid("105B6116-2936-4A5C-A934-982540540E50"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	public interface ISinglePerson : IPersonUI {
 		[DispId(1), MethodImpl(MethodImplOptions.InternalCall)]
 		new void InitializePerson([In, MarshalAs(UnmanagedType.Interface)] Interop.tsComUtils.PairCollection pProperties);

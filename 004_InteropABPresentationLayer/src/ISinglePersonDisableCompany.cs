@@ -7,7 +7,7 @@ namespace Interop.ABPresentationLayer {
 	/// <summary>
 	/// A separate interface the person screen may also support, for disabling its company controls.
 	/// </summary>
-	[ComImport, TypeLibType((short) 4160), Guid("A1B2CC95-16F4-413C-9119-BBCECED3C885")]
+	[ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("A1B2CC95-16F4-413C-9119-BBCECED3C885")]
 	public interface ISinglePersonDisableCompany {
 		[DispId(1), MethodImpl(MethodImplOptions.InternalCall)]
 		void DisableCompanySetupBtn();
