@@ -29,7 +29,7 @@ namespace Interop.ABPresentationLayer {
 		private void Init() {
 
 	    	IConnectionPoint pCP = null;
-	    	Guid g = new Guid(new byte[] {54, 193, 20, 194, 140, 189, 136, 73, 160, 112, 92, 107, 79, 108, 149, 249});
+	    	Guid g = typeof(_IMultiplePicklistEvents).GUID;
 	        m_ConnectionPointContainer.FindConnectionPoint(ref g , out pCP);
 	        m_ConnectionPoint = pCP;
 	        m_aEventSinkHelpers = new System.Collections.ArrayList();

@@ -29,7 +29,7 @@ namespace Interop.ABPresentationLayer {
 		private void Init() {
 
 	    	IConnectionPoint pCP = null;
-	    	Guid g = new Guid(new byte[] {24, 248, 113, 230, 89, 95, 218, 66, 181, 252, 173, 24, 214, 159, 6, 217});
+	    	Guid g = typeof(_INavigationalCompanyEvents).GUID;
 	        m_ConnectionPointContainer.FindConnectionPoint(ref g , out pCP);
 	        m_ConnectionPoint = pCP;
 	        m_aEventSinkHelpers = new System.Collections.ArrayList();

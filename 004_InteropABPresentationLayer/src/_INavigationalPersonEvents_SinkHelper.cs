@@ -28,7 +28,7 @@ namespace Interop.ABPresentationLayer {
 		private void Init() {
 
 	    	IConnectionPoint pCP = null;
-	    	Guid g = new Guid(new byte[] {73, 213, 167, 118, 89, 64, 220, 77, 171, 70, 177, 213, 96, 215, 197, 102});
+	    	Guid g = typeof(_INavigationalPersonEvents).GUID;
 	        m_ConnectionPointContainer.FindConnectionPoint(ref g , out pCP);
 	        m_ConnectionPoint = pCP;
 	        m_aEventSinkHelpers = new System.Collections.ArrayList();

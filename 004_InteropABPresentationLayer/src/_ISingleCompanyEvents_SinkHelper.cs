@@ -28,7 +28,7 @@ namespace Interop.ABPresentationLayer {
 		private void Init() {
 
 	    	IConnectionPoint pCP = null;
-	    	Guid g = new Guid(new byte[] {207, 78, 249, 13, 225, 130, 80, 68, 139, 119, 170, 169, 212, 50, 200, 238});
+	    	Guid g = typeof(_ISingleCompanyEvents).GUID;
 	        m_ConnectionPointContainer.FindConnectionPoint(ref g , out pCP);
 	        m_ConnectionPoint = pCP;
 	        m_aEventSinkHelpers = new System.Collections.ArrayList();

@@ -29,7 +29,7 @@ namespace Interop.ABPresentationLayer {
 		private void Init() {
 
 	    	IConnectionPoint pCP = null;
-	    	Guid g = new Guid(new byte[] {37, 129, 51, 85, 152, 9, 177, 69, 137, 227, 14, 182, 196, 91, 216, 65});
+	    	Guid g = typeof(_ISinglePersonEvents).GUID;
 	        m_ConnectionPointContainer.FindConnectionPoint(ref g , out pCP);
 	        m_ConnectionPoint = pCP;
 	        m_aEventSinkHelpers = new System.Collections.ArrayList();

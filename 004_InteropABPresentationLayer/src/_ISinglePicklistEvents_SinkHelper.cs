@@ -29,7 +29,7 @@ namespace Interop.ABPresentationLayer {
 		private void Init() {
 
 	    	IConnectionPoint pCP = null;
-	    	Guid g = new Guid(new byte[] {187, 238, 195, 188, 46, 63, 224, 77, 137, 41, 68, 105, 118, 153, 247, 171});
+	    	Guid g = typeof(_ISinglePicklistEvents).GUID;
 	        m_ConnectionPointContainer.FindConnectionPoint(ref g , out pCP);
 	        m_ConnectionPoint = pCP;
 	        m_aEventSinkHelpers = new System.Collections.ArrayList();
