@@ -57,16 +57,16 @@ namespace abMiddleLayerTargets
                         return response;
                     }
 
-                    string msssageString;
-                    msssageString = new string(' ', 5000);
-                    if (person.CanDelete(out msssageString))
+                    string constraints;
+                    constraints = new string(' ', 5000);
+                    if (person.CanDelete(out constraints))
                     {
                         person.Delete();
                         response = _CreateSuccessResponse("<DeleteResults/>");
                     }
                     else
                     {
-                        string msg = msssageString + " prevented the deletion";
+                        string msg = constraints + " prevented the deletion";
                         response = _CreateErrorResponse(msg);           
                     }
 
