@@ -259,39 +259,39 @@ namespace abMiddleLayerTargets
             // fields the address table.
             Sage.Data.MetaData.IMetaDataTable table = loader.GetMetaData("ABM_MASTER_COMPANY", Sage.Data.CRE.MetaDataLoader.ConnectionType.SystemDb);
 
-            System.Xml.XmlDocument paramDoc = new System.Xml.XmlDocument();
-            paramDoc.LoadXml(companyXml);
-            _AddMetaDataInfo(ref paramDoc, table, formattingService);
+            System.Xml.XmlDocument companyDoc = new System.Xml.XmlDocument();
+            companyDoc.LoadXml(companyXml);
+            _AddMetaDataInfo(ref companyDoc, table, formattingService);
 
-            System.Xml.XmlDocument paramDoc2 = new System.Xml.XmlDocument();
-            paramDoc2.LoadXml(personXml);
+            System.Xml.XmlDocument personDoc = new System.Xml.XmlDocument();
+            personDoc.LoadXml(personXml);
             table = loader.GetMetaData("ABM_MASTER_PERSON", Sage.Data.CRE.MetaDataLoader.ConnectionType.SystemDb);
-            _AddMetaDataInfo(ref paramDoc2, table, formattingService);
+            _AddMetaDataInfo(ref personDoc, table, formattingService);
 
-            System.Xml.XmlDocument paramDoc3 = new System.Xml.XmlDocument();
-            paramDoc3.LoadXml(addressXml);
+            System.Xml.XmlDocument addressDoc = new System.Xml.XmlDocument();
+            addressDoc.LoadXml(addressXml);
             table = loader.GetMetaData("ABM_MASTER_COMPANY_PERSON_ADDRESS", Sage.Data.CRE.MetaDataLoader.ConnectionType.SystemDb);
-            _AddMetaDataInfo(ref paramDoc3, table, formattingService);
+            _AddMetaDataInfo(ref addressDoc, table, formattingService);
 
-            string retCompXml = paramDoc.OuterXml;
+            string retCompXml = companyDoc.OuterXml;
 
             // The single address block is copied once for each address type. A company gets
             // Street, Shipping, Remittance and Other; a person gets only Business. Each copy adds
             // a <Type> child, inserted right after the opening tag.
-            string parmaDoc2XmlStreet = paramDoc3.OuterXml.Replace("<Address>", "<Address><Type>Street</Type>");
-            string parmaDoc2XmlShipping = paramDoc3.OuterXml.Replace("<Address>", "<Address><Type>Shipping</Type>");
-            string parmaDoc2XmlRemittance = paramDoc3.OuterXml.Replace("<Address>", "<Address><Type>Remittance</Type>");
-            string parmaDoc2XmlOther = paramDoc3.OuterXml.Replace("<Address>", "<Address><Type>Other</Type>");
-            string strAddress = parmaDoc2XmlStreet + parmaDoc2XmlShipping + parmaDoc2XmlRemittance + parmaDoc2XmlOther;
+            string streetAddressXml = addressDoc.OuterXml.Replace("<Address>", "<Address><Type>Street</Type>");
+            string shippingAddressXml = addressDoc.OuterXml.Replace("<Address>", "<Address><Type>Shipping</Type>");
+            string remittanceAddressXml = addressDoc.OuterXml.Replace("<Address>", "<Address><Type>Remittance</Type>");
+            string otherAddressXml = addressDoc.OuterXml.Replace("<Address>", "<Address><Type>Other</Type>");
+            string strAddress = streetAddressXml + shippingAddressXml + remittanceAddressXml + otherAddressXml;
 
             // The copied address blocks are spliced in just before the closing tag, so they become
             // the last children of Company and of Person.
             retCompXml = retCompXml.Replace("</Company>", strAddress + "</Company>");
 
 
-            string retPerXml = paramDoc2.OuterXml;
-            string parmaDoc2XmlBusiness = paramDoc3.OuterXml.Replace("<Address>", "<Address><Type>Business</Type>");
-            retPerXml = retPerXml.Replace("</Person>", parmaDoc2XmlBusiness + "</Person>");
+            string retPerXml = personDoc.OuterXml;
+            string businessAddressXml = addressDoc.OuterXml.Replace("<Address>", "<Address><Type>Business</Type>");
+            retPerXml = retPerXml.Replace("</Person>", businessAddressXml + "</Person>");
 
 
             string metaDataXml = "<MetaData>" + retCompXml + retPerXml + "</MetaData>";
