@@ -560,9 +560,9 @@ namespace abMiddleLayerTargets
 
             System.Xml.XmlDocument xmlDocPrsn = new System.Xml.XmlDocument();
             xmlDocPrsn.LoadXml(strPersonsXml);
-            System.Xml.XmlElement root2 = xmlDocPrsn.DocumentElement;
+            System.Xml.XmlElement personsRoot = xmlDocPrsn.DocumentElement;
 
-            System.Xml.XmlNodeList personNodes = root2.SelectNodes("//Persons//Person");
+            System.Xml.XmlNodeList personNodes = personsRoot.SelectNodes("//Persons//Person");
             foreach (System.Xml.XmlNode personNode in personNodes)
             {
                 System.Xml.XmlNode compIdNode = personNode.SelectSingleNode("@CompanyID");

@@ -203,10 +203,10 @@ namespace abPresentationLayerTargets
                             if ((int)objCompanyDisplay.DisplayCompany(objFormObject, (int)parentHandle) == 1)
                             {
                                 // Instanstiate the translation tool
-                                TranslateToXML objTranslator2 = new TranslateToXML();
+                                TranslateToXML xmlTranslator = new TranslateToXML();
 
                                 // Convert result to XML
-                                strReturn = _CreateSuccessResponse(objTranslator2.CompanyToXML(((ISingleCompany)objFormObject).GetCompany(), _GetStyleSheet("companytohierarchy.xsl")));
+                                strReturn = _CreateSuccessResponse(xmlTranslator.CompanyToXML(((ISingleCompany)objFormObject).GetCompany(), _GetStyleSheet("companytohierarchy.xsl")));
                             }
                             else
                             {
